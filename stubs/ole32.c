@@ -127,14 +127,14 @@ static HRESULT TabletOpen(void *p, int app, int mode)
     if (!device) return E_NOT_AVAILABLE;
     c->open = 1;
     c->app = app;
-    c->ncursors = 0;
+    c->ncursors = c->type = c->make = c->area[0] = c->area[1] = c->area[2] = c->area[3] = 0;
     char line[512];
     int v[8];
     while (fgets(line, sizeof line, device)) {
         Cursor *k = &c->cursors[c->ncursors];
-        if (sscanf(line, "type %d %d", &c->type, &c->make) == 2) continue;
+        if (sscanf(line, "type %d %d", &c->type, &c->make) == 2
+            || sscanf(line, "area %d %d %d %d", &c->area[0], &c->area[1], &c->area[2], &c->area[3]) == 4) continue;
         if (c->ncursors < 32 && sscanf(line, "cursor %d %d %d %d", &k->id, &k->transducer, &k->buttons, &k->pressure) == 4) c->ncursors++;
-        else if (sscanf(line, "area %d %d %d %d", &c->area[0], &c->area[1], &c->area[2], &c->area[3]) == 4) continue;
         else if (sscanf(line, "point %d %d %d %d %d %d %d %d", &v[0], &v[1], &v[2], &v[3], &v[4], &v[5], &v[6], &v[7]) == 8) fire(c, 7, v);
         else if (sscanf(line, "block %d", &v[0]) == 1) fire(c, 8, v);
         else if (sscanf(line, "disconnect %d", &v[0]) == 1) fire(c, 9, v);
