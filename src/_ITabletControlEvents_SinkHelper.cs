@@ -17,9 +17,9 @@ namespace MELVOMEX.TabCon
         /// Connection-point cookie; zero until an advise stores one, and it is needed to unadvise.
         /// </summary>
         public int  m_dwCookie                                  ;
-        public void TabletPoint( int  a, int  b, int  c, int  d,
-                                     int  e, int  f, int  g, int  h,
-                                     int  i)
+        public void TabletPoint( int  AppHandle, int  X, int  Y, int  Z,
+                                     int  Buttons, int  Transducer, int  Pressure, int  Prox,
+                                     int  TimeStamp)
         {
             // With no handler attached the event is dropped silently, so the COM caller never sees
             // an exception from a missing subscriber.
@@ -27,24 +27,24 @@ namespace MELVOMEX.TabCon
             {       
                 // Arguments pass straight through in declared order: handle, X, Y, Z, buttons,
                 // transducer, pressure, proximity, timestamp.
-                m_TabletPointDelegate(a, b, c, d, e, f, g, h, i);
+                m_TabletPointDelegate(AppHandle, X, Y, Z, Buttons, Transducer, Pressure, Prox, TimeStamp);
                 return;
             }
 
         }
-        public void TabletFunctionBlock(int  a, int b)
+        public void TabletFunctionBlock(int  AppHandle, int Block)
         {
             if (m_TabletFunctionBlockDelegate != null)
             {
-                m_TabletFunctionBlockDelegate(a, b );
+                m_TabletFunctionBlockDelegate(AppHandle, Block );
                 return;
             }
         }
-        public void TabletDisconnect(int a,int b)
+        public void TabletDisconnect(int AppHandle,int Reason)
         {
             if (m_TabletDisconnectDelegate != null)
             {
-                m_TabletDisconnectDelegate( a, b );
+                m_TabletDisconnectDelegate( AppHandle, Reason );
                 return;
             }
         }
