@@ -36,7 +36,7 @@ namespace MELVOMEX.TabCon
 					{
 						m_ConnectionPoint.Unadvise(pSinkHelper.m_dwCookie);
 					}
-					Marshal.ReleaseComObject((object)m_ConnectionPoint);
+					Marshal.ReleaseComObject(m_ConnectionPoint);
 					m_ConnectionPoint = null;
 					m_aEventSinkHelpers = null;
 				}

@@ -32,12 +32,10 @@ namespace MELVOMEX.TabCon
 		private void Init()
 		{
 			// Find the connection point for the _ITabletControlEvents interface
-			IConnectionPoint pCP = null;
 			// The connection point for this interface ID is the one the sink helpers are advised
 			// on; if the control exposes no such point, FindConnectionPoint throws.
-			Guid tmp = new Guid(0x09811542, 0x1621, 0x4306, 0xAE, 0x4D, 0xEA, 0xB4, 0xD0, 0x87, 0x10, 0x8C);
-			m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out pCP);
-			m_ConnectionPoint = (IConnectionPoint)pCP;
+			Guid eventInterfaceId = new Guid(0x09811542, 0x1621, 0x4306, 0xAE, 0x4D, 0xEA, 0xB4, 0xD0, 0x87, 0x10, 0x8C);
+			m_ConnectionPointContainer.FindConnectionPoint(ref eventInterfaceId, out m_ConnectionPoint);
 
 			// Create internal event sink array
 			m_aEventSinkHelpers = new ArrayList();
@@ -63,11 +61,9 @@ namespace MELVOMEX.TabCon
 				_ITabletControlEvents_SinkHelper pSinkHelper = new _ITabletControlEvents_SinkHelper();
 
 				// Insert the SinkHelper into the connection point.
-				int cookie = 0;
 				// Advise runs before the helper is stored, so if it throws the list is left
 				// unchanged. The cookie is kept because Unadvise needs it.
-				m_ConnectionPoint.Advise(pSinkHelper, out cookie);
-				pSinkHelper.m_dwCookie = cookie;
+				m_ConnectionPoint.Advise(pSinkHelper, out pSinkHelper.m_dwCookie);
 				// Each helper holds a single delegate, so every += gets its own advised sink.
 				pSinkHelper.m_TabletPointDelegate = eventSink;
 
@@ -92,15 +88,15 @@ namespace MELVOMEX.TabCon
 					int count = m_aEventSinkHelpers.Count;
 					for(int index = 0; index < count; ++index)
 					{
-						_ITabletControlEvents_SinkHelper pTemp = (_ITabletControlEvents_SinkHelper)m_aEventSinkHelpers[index];
+						_ITabletControlEvents_SinkHelper pSinkHelper = (_ITabletControlEvents_SinkHelper)m_aEventSinkHelpers[index];
 						// Delegate equality compares target and method. If a handler was added
 						// twice, one -= removes only the first match.
-						if ((null != pTemp.m_TabletPointDelegate) && (pTemp.m_TabletPointDelegate.Equals(eventSink)))
+						if ((null != pSinkHelper.m_TabletPointDelegate) && (pSinkHelper.m_TabletPointDelegate.Equals(eventSink)))
 						{
 							// If we found a match then remove the sink from the collection and unhook
 							// the connection point. 
 							m_aEventSinkHelpers.RemoveAt(index);
-							m_ConnectionPoint.Unadvise(pTemp.m_dwCookie);
+							m_ConnectionPoint.Unadvise(pSinkHelper.m_dwCookie);
 
 							// If we just removed the last event sink in our collection then we should
 							// clean things up and go back to a virgin state.
@@ -109,7 +105,7 @@ namespace MELVOMEX.TabCon
 								// count was read before RemoveAt, so 1 means the list is now
 								// empty. Releasing the connection point makes the next add call
 								// Init again.
-								Marshal.ReleaseComObject((object)m_ConnectionPoint);
+								Marshal.ReleaseComObject(m_ConnectionPoint);
 								m_ConnectionPoint = null;
 								m_aEventSinkHelpers = null;
 							}
@@ -142,9 +138,7 @@ namespace MELVOMEX.TabCon
 				_ITabletControlEvents_SinkHelper pSinkHelper = new _ITabletControlEvents_SinkHelper();
 
 				// Insert the SinkHelper into the connection point.
-				int cookie = 0;
-				m_ConnectionPoint.Advise(pSinkHelper, out cookie);
-				pSinkHelper.m_dwCookie = cookie;
+				m_ConnectionPoint.Advise(pSinkHelper, out pSinkHelper.m_dwCookie);
 				pSinkHelper.m_TabletFunctionBlockDelegate = eventSink;
 
 				// Add the new sink to our event sink collection.
@@ -167,21 +161,21 @@ namespace MELVOMEX.TabCon
 					int count = m_aEventSinkHelpers.Count;
 					for(int index = 0; index < count; ++index)
 					{
-						_ITabletControlEvents_SinkHelper pTemp = (_ITabletControlEvents_SinkHelper)m_aEventSinkHelpers[index];
+						_ITabletControlEvents_SinkHelper pSinkHelper = (_ITabletControlEvents_SinkHelper)m_aEventSinkHelpers[index];
 						// Same matching and cleanup rules as remove_TabletPoint, applied to the
 						// function block delegate.
-						if ((null != pTemp.m_TabletFunctionBlockDelegate) && (pTemp.m_TabletFunctionBlockDelegate.Equals(eventSink)))
+						if ((null != pSinkHelper.m_TabletFunctionBlockDelegate) && (pSinkHelper.m_TabletFunctionBlockDelegate.Equals(eventSink)))
 						{
 							// If we found a match then remove the sink from the collection and unhook
 							// the connection point. 
 							m_aEventSinkHelpers.RemoveAt(index);
-							m_ConnectionPoint.Unadvise(pTemp.m_dwCookie);
+							m_ConnectionPoint.Unadvise(pSinkHelper.m_dwCookie);
 
 							// If we just removed the last event sink in our collection then we should
 							// clean things up and go back to a virgin state.
 							if(count == 1)
 							{
-								Marshal.ReleaseComObject((object)m_ConnectionPoint);
+								Marshal.ReleaseComObject(m_ConnectionPoint);
 								m_ConnectionPoint = null;
 								m_aEventSinkHelpers = null;
 							}
@@ -212,9 +206,7 @@ namespace MELVOMEX.TabCon
 				_ITabletControlEvents_SinkHelper pSinkHelper = new _ITabletControlEvents_SinkHelper();
 
 				// Insert the SinkHelper into the connection point.
-				int cookie = 0;
-				m_ConnectionPoint.Advise(pSinkHelper, out cookie);
-				pSinkHelper.m_dwCookie = cookie;
+				m_ConnectionPoint.Advise(pSinkHelper, out pSinkHelper.m_dwCookie);
 				pSinkHelper.m_TabletDisconnectDelegate = eventSink;
 
 				// Add the new sink to our event sink collection.
@@ -237,21 +229,21 @@ namespace MELVOMEX.TabCon
 					int count = m_aEventSinkHelpers.Count;
 					for(int index = 0; index < count; ++index)
 					{
-						_ITabletControlEvents_SinkHelper pTemp = (_ITabletControlEvents_SinkHelper)m_aEventSinkHelpers[index];
+						_ITabletControlEvents_SinkHelper pSinkHelper = (_ITabletControlEvents_SinkHelper)m_aEventSinkHelpers[index];
 						// Same matching and cleanup rules as remove_TabletPoint, applied to the
 						// disconnect delegate.
-						if ((null != pTemp.m_TabletDisconnectDelegate) && (pTemp.m_TabletDisconnectDelegate.Equals(eventSink)))
+						if ((null != pSinkHelper.m_TabletDisconnectDelegate) && (pSinkHelper.m_TabletDisconnectDelegate.Equals(eventSink)))
 						{
 							// If we found a match then remove the sink from the collection and unhook
 							// the connection point. 
 							m_aEventSinkHelpers.RemoveAt(index);
-							m_ConnectionPoint.Unadvise(pTemp.m_dwCookie);
+							m_ConnectionPoint.Unadvise(pSinkHelper.m_dwCookie);
 
 							// If we just removed the last event sink in our collection then we should
 							// clean things up and go back to a virgin state.
 							if(count == 1)
 							{
-								Marshal.ReleaseComObject((object)m_ConnectionPoint);
+								Marshal.ReleaseComObject(m_ConnectionPoint);
 								m_ConnectionPoint = null;
 								m_aEventSinkHelpers = null;
 							}
